@@ -611,7 +611,7 @@ public class Garage : MonoBehaviour
 		
 		temp.Armors = new string[0];
 		temp.Skin = selected_skin;
-		GameKeys.SaveBattlebot(BattlebotUtils.BattlebotToString(temp));
+		GameKeys.SaveBattlebot(BattlebotUtils.BattlebotToString(temp), GameKeys.GetSelectedBattlebot());
 		
 		
 		if(closeGarage){

@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: loading a level only records which level was asked for.
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public static string loadedLevelName { get; private set; }
+
+		public static void LoadLevel(string name)
+		{
+			loadedLevelName = name;
+		}
+	}
+}
