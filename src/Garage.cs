@@ -890,9 +890,9 @@ public class Garage : MonoBehaviour
 	}
 	
 	void BuyPart(){
-		if(GameKeys.GetPlayerCredits() >= current_price){
+		if(GameKeys.GetPlayerCredits() >= currentSelection.price){
 			BattlebotUtils.AddToBotInventory(currentSelection.name,selection);
-			GameKeys.SetPlayerCredits( -current_price, false);
+			GameKeys.SetPlayerCredits( -currentSelection.price, false);
 			
 			SelectPart();
 			AudioManager.instance.PlaySound(gameObject, null,soundConfirm,0,false,false);
@@ -984,6 +984,7 @@ public class Garage : MonoBehaviour
 		case BattlebotUtils.BotPartType.core:
 			
 			currentSelection = store_cores[current_inventory_selection].GetComponent<BotComponent>();
+			value = currentSelection.weight;
 			
 			for(int i=0; i < coreAttributeNames.Length; i++){
 				coreAttributeNames[i].enabled = false;
@@ -1079,6 +1080,7 @@ public class Garage : MonoBehaviour
 			
 			
 			currentSelection = inventory_active_pieces[current_inventory_selection].GetComponent<BotComponent>();
+			value = currentSelection.weight;
 			
 			float damage = 0;
 			damage += inventory_active_pieces[current_inventory_selection].impactDamage;
@@ -1151,6 +1153,7 @@ public class Garage : MonoBehaviour
 			}
 			
 			currentSelection = inventory_batteries[current_inventory_selection].GetComponent<BotComponent>();
+			value = currentSelection.weight;
 			
 			engineAttributeNames[index].enabled = true;
 			engineAttributeNames[index].text = Localization.Get("energy");
@@ -1189,6 +1192,7 @@ public class Garage : MonoBehaviour
 			}
 			
 			currentSelection = inventory_generators[current_inventory_selection].GetComponent<BotComponent>();
+			value = currentSelection.weight;
 			
 			engineAttributeNames[index].enabled = true;
 			engineAttributeNames[index].text = Localization.Get("generation");
@@ -2188,10 +2192,9 @@ public class Garage : MonoBehaviour
 			
 			SelectSkin();
 		}else{
+			current_inventory_selection ++;
 			if(current_inventory_selection >= current_inventory_selection_length){
 					current_inventory_selection = 0;
-			}else{
-					current_inventory_selection ++;
 			}
 		}
 		ViewPart();
@@ -2220,10 +2223,9 @@ public class Garage : MonoBehaviour
 				}
 			}
 		}else{
+			current_inventory_selection --;
 			if(current_inventory_selection < 0){
 					current_inventory_selection = current_inventory_selection_length - 1;
-			}else{
-					current_inventory_selection --;
 			}
 		}
 		ViewPart();
