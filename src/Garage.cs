@@ -2735,8 +2735,8 @@ public class Garage : MonoBehaviour
 			SetSelectionType(4);		
 		}
 		
-		if(engineWidgets.Count > 0){
-			UINavigationHelper.instance.SelectObject(engineWidgets[0].gameObject);
+		if(batteryWidgets.Count > 0){
+			UINavigationHelper.instance.SelectObject(batteryWidgets[0].gameObject);
 		}
 	}
 	

@@ -40,7 +40,7 @@ public class GarageBuildTests
 		Assert.Equal(300, GameKeys.GetPlayerCredits());
 		Assert.StartsWith("Mouz_0,Brick_0|", GameKeys.GetPlayerBotInventory());
 		Assert.Equal("Brick_0", TestScene.Garage.selected_core.name);
-		Assert.Equal("confirm", GameObject.Find("Managers/Sound").GetComponent<AudioSource>().clip.name);
+		Assert.Equal("confirm", TestScene.LastSound().name);
 
 		session.Run("send Garage SetSelectionType 1");
 		session.Run("send Garage OnNextPiece");

@@ -21,6 +21,17 @@ public static class TestScene
 		return new Session(NewPrefsFile());
 	}
 
+	/// <summary>
+	/// A player who owns the parts of inventory (in its saved form) and has credits.
+	/// </summary>
+	public static Session Start(string inventory, int credits)
+	{
+		PlayerPrefs.path = NewPrefsFile();
+		GameKeys.SetPlayerBotInventory(inventory);
+		GameKeys.SetPlayerCredits(credits, true);
+		return new Session(PlayerPrefs.path);
+	}
+
 	public static void StartBare()
 	{
 		Engine.Reset();
@@ -30,6 +41,11 @@ public static class TestScene
 	public static Garage Garage
 	{
 		get { return GameObject.Find("Garage").GetComponent<Garage>(); }
+	}
+
+	public static AudioClip LastSound()
+	{
+		return GameObject.Find("Managers/Sound").GetComponent<AudioSource>().clip;
 	}
 
 	public static string Label(string path)
