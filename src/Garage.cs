@@ -2078,13 +2078,14 @@ public class Garage : MonoBehaviour
 						inventory_batteries.RemoveAt(i);
 						BattlebotUtils.RemoveFromBotInventory(piece.name, selection);
 						GameKeys.SetPlayerCredits(Mathf.FloorToInt(piece.price / 2), false);
+						break;
 					}
 				}
 				
 				if(selected_battery.name.Equals(piece.name)){
 					bool found = false;
 					for(int i =0; i < inventory_batteries.Count;i++){
-						if(inventory_batteries[i].name.Equals(selected_battery)){
+						if(inventory_batteries[i].name.Equals(selected_battery.name)){
 							current_inventory_selection = i;
 							SelectPart();
 							found = true;
@@ -2111,6 +2112,7 @@ public class Garage : MonoBehaviour
 						inventory_generators.RemoveAt(i);
 						BattlebotUtils.RemoveFromBotInventory(piece.name, selection);
 						GameKeys.SetPlayerCredits(Mathf.FloorToInt(piece.price / 2), false);	
+						break;
 					}
 				}
 				
@@ -2118,7 +2120,7 @@ public class Garage : MonoBehaviour
 				if(selected_generator.name.Equals(piece.name)){
 					bool found = false;
 					for(int i =0; i < inventory_generators.Count;i++){
-						if(inventory_generators[i].name.Equals(selected_generator)){
+						if(inventory_generators[i].name.Equals(selected_generator.name)){
 							current_inventory_selection = i;
 							SelectPart();
 							found = true;
