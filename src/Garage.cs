@@ -2822,6 +2822,7 @@ public class Garage : MonoBehaviour
 				
 				break;
 			case BattlebotUtils.BotPartType.generator:
+				shopCategory = BattlebotUtils.BotPartType.battery;
 				currentShopSelection = store_batteries[0].GetComponent<BotComponent>();
 				panelShopEngines.gameObject.SetActive(true);
 				panelShopWeapons.gameObject.SetActive(false);
