@@ -2547,8 +2547,8 @@ public class Garage : MonoBehaviour
 				}
 				
 				
-				yield return 0;
 			}
+			yield return 0;
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,19 @@ public class GarageSlotTests
 		Assert.Equal("60", TestScene.Label("Garage/Stats/Value1"));
 		Assert.Equal("icon_flamer", TestScene.Garage.slotIcons[0].spriteName);
 		Assert.Contains("Mouz_0/Slot0/Flamer_0: part", session.Run("show World"));
+	}
+
+	[Fact]
+	public void ADragStartedBeforeTheFingerLandsWaitsForIt()
+	{
+		Session session = TestScene.Start(WEAPONS, 0);
+		session.Run("send Garage OnClickActiveSlot 1");
+		Assert.True(Task.Run(() => session.Run("send Garage SetDragging 0")).Wait(5000));
+		session.Run("touch 200 100");
+		Assert.Equal(200f, TestScene.Garage.draggingIcon.cachedTransform.position.x);
+		session.Run("untouch");
+		Assert.Equal("Saw_0", TestScene.Garage.selected_active_pieces[1].name);
+		Assert.False(TestScene.Garage.draggingIcon.enabled);
 	}
 
 	[Fact]
