@@ -282,11 +282,12 @@ public static class GarageScene
 	}
 
 	/// <summary>
-	/// A strip behind three buttons at screen points (-200, -200), (0, -200) and (200, -200).
+	/// A strip behind three buttons at screen points (-200, -1000), (0, -1000) and (200, -1000), below
+	/// the lists.
 	/// </summary>
 	static void BuildHoverStrip(GameObject ui)
 	{
-		GameObject strip = SceneTools.Child(ui, "Hover", new Vector3(0, -200, 10));
+		GameObject strip = SceneTools.Child(ui, "Hover", new Vector3(0, -1000, 10));
 		strip.layer = SceneTools.UI_LAYER;
 		strip.AddComponent<BoxCollider>().size = new Vector3(700, 100, 1);
 		strip.AddComponent<HoverActivation>();

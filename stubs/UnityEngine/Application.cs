@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		public static string loadedLevelName { get; private set; }
+		public static string loadedLevelName { get; internal set; }
 
 		public static void LoadLevel(string name)
 		{

@@ -96,6 +96,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_coroutines.Clear();
 			Resources.Clear();
+			Application.loadedLevelName = null;
 			Time.time = 0;
 		}
 
