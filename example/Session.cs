@@ -120,7 +120,14 @@ public class Session
 		}
 		if (words.Length < 4)
 		{
-			go.SendMessage(words[2], SendMessageOptions.DontRequireReceiver);
+			try
+			{
+				go.SendMessage(words[2], SendMessageOptions.RequireReceiver);
+			}
+			catch (MissingMethodException)
+			{
+				return "no method " + words[2] + " on " + words[1] + "\n";
+			}
 			return string.Empty;
 		}
 		foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())

@@ -7,7 +7,6 @@ public class UITweener : MonoBehaviour
 	public enum Style
 	{
 		Once,
-		Loop,
 		PingPong
 	}
 
@@ -45,10 +44,6 @@ public class UITweener : MonoBehaviour
 		{
 			m_factor = Mathf.Clamp01(m_factor);
 			enabled = false;
-		}
-		else if (style == Style.Loop)
-		{
-			m_factor -= Mathf.FloorToInt(m_factor);
 		}
 		else if (style == Style.PingPong && (m_factor > 1f || m_factor < 0f))
 		{
