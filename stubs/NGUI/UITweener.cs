@@ -15,11 +15,6 @@ public class UITweener : MonoBehaviour
 	float m_factor;
 	float m_direction = 1f;
 
-	public float tweenFactor
-	{
-		get { return m_factor; }
-	}
-
 	public void Play(bool forward)
 	{
 		m_direction = forward ? 1f : -1f;
