@@ -434,6 +434,9 @@ public class Garage : MonoBehaviour
 	}
 	
 	void LoadBattlebot(BattlebotUtils.BotInformation botInformation){
+		for(int i=0;i<selected_active_pieces.Length;i++){
+			selected_active_pieces[i] = null;
+		}
 		initialized_battlebot = false;
 		BattlebotUtils.BotPartType lastSelection = selection;
 		
@@ -2318,7 +2321,7 @@ public class Garage : MonoBehaviour
 			case BattlebotUtils.BotPartType.battery:
 				if(shop){
 					for(int i=0;i<shopEngineWidgets.Count;i++){
-						if(shopEngineWidgets[i].m_index != index){
+						if(shopEngineWidgets[i].m_index != index || shopEngineWidgets[i].m_pressedEvent != "SetPressedShopBattery"){
 							shopEngineWidgets[i].SetSelected(false);
 						}else{
 							shopEngineWidgets[i].SetSelected(true);
@@ -2337,7 +2340,7 @@ public class Garage : MonoBehaviour
 			case BattlebotUtils.BotPartType.generator:
 				if(shop){
 					for(int i=0;i<shopEngineWidgets.Count;i++){
-						if(shopEngineWidgets[i].m_index != index){
+						if(shopEngineWidgets[i].m_index != index || shopEngineWidgets[i].m_pressedEvent != "SetPressedShopGenerator"){
 							shopEngineWidgets[i].SetSelected(false);
 						}else{
 							shopEngineWidgets[i].SetSelected(true);

@@ -26,6 +26,13 @@ public class GarageBuildTests
 		Assert.Equal(0, TestScene.Garage.current_inventory_selection);
 		session.Run("send Garage OnPreviousPiece");
 		Assert.Equal(1, TestScene.Garage.current_inventory_selection);
+		Assert.Contains("Slot0/Flamer_0", session.Run("show World"));
+
+		// Leaving the weapons ends the preview: Flamer was never equipped.
+		session.Run("send Garage SetSelectionType 0");
+		Assert.DoesNotContain("Flamer_0", session.Run("show World"));
+		session.Run("send Garage SaveChanges");
+		Assert.DoesNotContain("Flamer_0", PlayerPrefs.GetString(GameKeys.SAVED_BATTLEBOTS[0]));
 	}
 
 	[Fact]

@@ -21,6 +21,13 @@ public class GarageShopTests
 		Assert.Single(TestScene.Garage.inventory_generators);
 		Assert.Equal("Battery_1", TestScene.Garage.batteryWidgets[0].prefabName);
 		Assert.Equal("confirm", TestScene.LastSound().name);
+
+		// The trial lists no level-2 battery or generator; a pressed battery leaves generator 0 unselected.
+		Assert.Equal(2, TestScene.Garage.shopEngineWidgets.Count);
+		session.Run("click Garage/Panel2/Shop/Grid/0");
+		ListWidget generator = TestScene.Garage.shopEngineWidgets[1];
+		Assert.Equal("Generator_1", generator.prefabName);
+		Assert.NotEqual(generator.colorBackgroundPressed, generator.backgroundPressed.color);
 	}
 
 	[Fact]
