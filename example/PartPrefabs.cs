@@ -48,10 +48,12 @@ public static class PartPrefabs
 		batteries[0].capacity = 300;
 		batteries.Add(Part<BotBattery>(prefabs, GameConstants.PATH_BATTERIES, "Battery_2", "Battery", 2, "", 450, 0, 12));
 		batteries[1].capacity = 500;
+		batteries[1].unlockable = true;
 		generators.Add(Part<BotEnergyGenerator>(prefabs, GameConstants.PATH_GENERATORS, "Generator_1", "Generator", 1, "Generator_2", 250, 300, 8));
 		generators[0].generationFactor = 20;
 		generators.Add(Part<BotEnergyGenerator>(prefabs, GameConstants.PATH_GENERATORS, "Generator_2", "Generator", 2, "", 500, 0, 9));
 		generators[1].generationFactor = 35;
+		generators[1].unlockable = true;
 
 		Texture2D logo = new Texture2D();
 		logo.name = "Rumble";

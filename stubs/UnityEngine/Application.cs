@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: loading a level only records which level was asked for.
+// Stand-in for the Unity engine: loading a level only records which level was asked for, and logs it.
 namespace UnityEngine
 {
 	public static class Application
@@ -8,6 +8,7 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			loadedLevelName = name;
+			Debug.Log("Loading level " + name);
 		}
 	}
 }

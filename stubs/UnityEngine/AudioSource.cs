@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a speaker. Nothing is heard; each play is recorded in history.
+// Stand-in for the Unity engine: a speaker. Nothing is heard; each play is recorded in history and logged.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,6 +13,7 @@ namespace UnityEngine
 		public void Play()
 		{
 			history.Add(clip);
+			Debug.Log(name + " plays " + (clip ? clip.name : "nothing"));
 		}
 
 		/// <summary>
