@@ -90,14 +90,27 @@ public class BattlebotUtils
 	/// </summary>
 	public static int CheckInBotInventory(string partName, BotPartType type, BotInformation bot)
 	{
-		int count = PartList(CurrentBotInventory, type).FindAll(n => n == partName).Count;
+		int count = CountName(PartList(CurrentBotInventory, type), partName);
 		if (type == BotPartType.active_piece)
 		{
-			count -= Array.FindAll(bot.ActivePieces, n => n == partName).Length;
+			count -= CountName(bot.ActivePieces, partName);
 		}
 		else if (type == BotPartType.passive_piece)
 		{
-			count -= Array.FindAll(bot.PassivePieces, n => n == partName).Length;
+			count -= CountName(bot.PassivePieces, partName);
+		}
+		return count;
+	}
+
+	static int CountName(IList<string> names, string partName)
+	{
+		int count = 0;
+		for (int i = 0; i < names.Count; i++)
+		{
+			if (names[i] == partName)
+			{
+				count++;
+			}
 		}
 		return count;
 	}
@@ -155,7 +168,12 @@ public class BattlebotUtils
 		{
 			return new string[0];
 		}
-		return Array.ConvertAll(text.Split(NAME_SEPARATOR), NullIfEmpty);
+		string[] names = text.Split(NAME_SEPARATOR);
+		for (int i = 0; i < names.Length; i++)
+		{
+			names[i] = NullIfEmpty(names[i]);
+		}
+		return names;
 	}
 
 	static string NullIfEmpty(string text)

@@ -33,15 +33,16 @@ public class TextboxManager : MonoBehaviour
 		{
 			return;
 		}
-		foreach (char c in Input.inputString)
+		string typed = Input.inputString;
+		for (int i = 0; i < typed.Length; i++)
 		{
-			if (c == '\n')
+			if (typed[i] == '\n')
 			{
 				m_panel.SetActive(false);
 				m_callback(m_labelText.text);
 				return;
 			}
-			m_labelText.text += c;
+			m_labelText.text += typed[i];
 		}
 	}
 }
