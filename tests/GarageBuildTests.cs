@@ -75,14 +75,18 @@ public class GarageBuildTests
 	}
 
 	[Fact]
-	public void ASavedBotComesBackWithItsParts()
+	public void ASavedBotGoesToTheSelectedSlotAndComesBackWithItsParts()
 	{
 		string prefs = TestScene.NewPrefsFile();
+		PlayerPrefs.path = prefs;
+		PlayerPrefs.SetInt(GameKeys.SelectedBattlebotKey, 1);
+		PlayerPrefs.Save();
 		Session session = new Session(prefs);
 		session.Run("send Garage OnClickActiveSlot 1");
 		session.Run("click Garage/Panel1/WeaponList/Grid/0");
 		session.Run("send Garage SaveChanges");
-		Assert.Contains("|,Saw_0,,,|", PlayerPrefs.GetString(GameKeys.SAVED_BATTLEBOTS[0]));
+		Assert.Contains("|,Saw_0,,,|", PlayerPrefs.GetString(GameKeys.SAVED_BATTLEBOTS[1]));
+		Assert.Equal(string.Empty, PlayerPrefs.GetString(GameKeys.SAVED_BATTLEBOTS[0]));
 		Assert.Contains("Mouz_0/Slot1/Saw_0: part", session.Run("show World"));
 		session.Quit();
 

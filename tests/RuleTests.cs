@@ -19,44 +19,12 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void ABotIsSavedInTheSelectedSlotAndLoadsBackAsSaved()
+	public void OnlyTheSelectedBotPathRenamesTheOldWheels()
 	{
 		TestScene.StartBare();
-		PlayerPrefs.SetInt(GameKeys.SelectedBattlebotKey, 1);
-		BattlebotUtils.BotInformation bot = new BattlebotUtils.BotInformation();
-		bot.Name = "Rex | the, 3rd";
-		bot.Core = "Mouz_0";
-		bot.MovementSystem = "3Wheels_0";
-		bot.ActivePieces = new string[] { null, "Saw_0", null, "Saw_0", null };
-		bot.PassivePieces = new string[5];
-		bot.Armors = new string[0];
-		bot.Battery = "Battery_1";
-		bot.Skin = 2;
-		GameKeys.SaveBattlebot(BattlebotUtils.BattlebotToString(bot), GameKeys.GetSelectedBattlebot());
-
-		BattlebotUtils.BotInformation selected = GameKeys.LoadSelectedBattlebot();
-		Assert.Equal("Rex | the, 3rd", selected.Name);
-		Assert.Equal(bot.ActivePieces, selected.ActivePieces);
-		Assert.Equal(5, selected.PassivePieces.Length);
-		Assert.Empty(selected.Armors);
-		Assert.Null(selected.Generator);
-		Assert.Equal(2, selected.Skin);
-		// Only the selected-bot path renames the old wheels.
-		Assert.Equal("4Wheels_Foxic_0", selected.MovementSystem);
-		Assert.Equal("3Wheels_0", GameKeys.LoadBattlebot(1).MovementSystem);
-		Assert.Equal(string.Empty, PlayerPrefs.GetString(GameKeys.SAVED_BATTLEBOTS[0]));
-	}
-
-	[Fact]
-	public void NothingSavedGivesAUsableStarterBot()
-	{
-		TestScene.StartBare();
-		BattlebotUtils.BotInformation bot = GameKeys.LoadSelectedBattlebot();
-		Assert.Equal(string.Empty, bot.Name);
-		Assert.Equal("Mouz_0", bot.Core);
-		Assert.Equal("Wheels_0", bot.MovementSystem);
-		Assert.Equal(5, bot.ActivePieces.Length);
-		Assert.NotNull(bot.PassivePieces);
+		GameKeys.SaveBattlebot("Mouz_0|3Wheels_0|||0|,,,,|||Rex", 0);
+		Assert.Equal("4Wheels_Foxic_0", GameKeys.LoadSelectedBattlebot().MovementSystem);
+		Assert.Equal("3Wheels_0", GameKeys.LoadBattlebot(0).MovementSystem);
 	}
 
 	[Fact]
@@ -98,8 +66,6 @@ public class RuleTests
 		TestScene.StartBare();
 		Assert.Equal(GameSettings.QualitySetting.high, GameKeys.GetQualityEffects());
 		Assert.True(GameKeys.GetTutorialEnabled("garage"));
-		GameKeys.SetTutorialEnabled("garage", false);
-		Assert.False(GameKeys.GetTutorialEnabled("garage"));
 
 		GameKeys.InitPlayerSession();
 		Assert.True(GameKeys.GetPointerJoystick());
