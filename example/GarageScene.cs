@@ -152,6 +152,12 @@ public static class GarageScene
 		garage.engineIcon = SceneTools.Add<UISprite>(engines, "Generator");
 		garage.engineLevelSlider = SceneTools.Bar(engines, "GeneratorLevel");
 		garage.panelTweens = new UITweener[] { main.GetComponent<UITweener>(), weapons.GetComponent<UITweener>(), engines.GetComponent<UITweener>() };
+		for (int i = 0; i < garage.panelTweens.Length; i++)
+		{
+			garage.panelTweens[i].onFinished.Add(new EventDelegate(garage.HideInvisiblePanels));
+		}
+		weapons.SetActive(false);
+		engines.SetActive(false);
 
 		// Weapon slots: buttons that are also drop targets, at screen points (100 + 100 * i, 100).
 		garage.groupSlotButtons = SceneTools.Child(go, "Slots");

@@ -31,6 +31,9 @@ public class GarageBuildTests
 		// Leaving the weapons ends the preview: Flamer was never equipped.
 		session.Run("send Garage SetSelectionType 0");
 		Assert.DoesNotContain("Flamer_0", session.Run("show World"));
+		// Once the panel tweens end, the weapons panel is hidden.
+		session.Run("wait 2");
+		Assert.DoesNotContain("Garage/Panel1", session.Run("show Garage"));
 		session.Run("send Garage SaveChanges");
 		Assert.DoesNotContain("Flamer_0", PlayerPrefs.GetString(GameKeys.SAVED_BATTLEBOTS[0]));
 	}

@@ -1,5 +1,7 @@
 // Stand-in for NGUI: an animation from 0 to 1 over duration seconds, advanced each frame while
-// enabled. This base animates nothing itself; TweenRotation turns its transform.
+// enabled. This base animates nothing itself; TweenRotation turns its transform. A Once tween
+// runs its onFinished list when it reaches either end.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UITweener : MonoBehaviour
@@ -12,6 +14,7 @@ public class UITweener : MonoBehaviour
 
 	public Style style = Style.Once;
 	public float duration = 1f;
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	float m_factor;
 	float m_direction = 1f;
 
@@ -46,6 +49,10 @@ public class UITweener : MonoBehaviour
 			m_direction = -m_direction;
 		}
 		Sample(m_factor);
+		if (!enabled)
+		{
+			EventDelegate.Execute(onFinished);
+		}
 	}
 
 	protected virtual void Sample(float factor)
