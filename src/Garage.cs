@@ -277,9 +277,9 @@ public class Garage : MonoBehaviour
 			}
 		}
 		temp.PassivePieces = new string[selected_passive_pieces.Length];
-		for(int i=0;i<selected_active_pieces.Length;i++){
-			if(selected_active_pieces[i] != null){
-				temp.ActivePieces[i] = selected_active_pieces[i].name.Replace("(Clone)",string.Empty);
+		for(int i=0;i<selected_passive_pieces.Length;i++){
+			if(selected_passive_pieces[i] != null){
+				temp.PassivePieces[i] = selected_passive_pieces[i].name.Replace("(Clone)",string.Empty);
 			}
 		}
 		
@@ -320,8 +320,8 @@ public class Garage : MonoBehaviour
 			inventory_cores.Add(((GameObject)Resources.Load(GameConstants.PATH_CORE + BattlebotUtils.CurrentBotInventory.Core[i])).GetComponent<BotCore>());
 			
 			for(int j=0;j<store_cores.Count;j++){
-				if(store_cores[j].id == inventory_cores[i].id){
-					store_cores[j] = inventory_cores[i];
+				if(store_cores[j].id == inventory_cores[inventory_cores.Count - 1].id){
+					store_cores[j] = inventory_cores[inventory_cores.Count - 1];
 				}
 			}
 		}
@@ -333,8 +333,8 @@ public class Garage : MonoBehaviour
 			inventory_movement_systems.Add(((GameObject)Resources.Load(GameConstants.PATH_MOVEMENT_SYSTEM + BattlebotUtils.CurrentBotInventory.MovementSystem[i])).GetComponent<BotMovementSystem>());
 			
 			for(int j=0;j<store_movement_systems.Count;j++){
-				if(store_movement_systems[j].id == inventory_movement_systems[i].id){
-					store_movement_systems[j] = inventory_movement_systems[i];
+				if(store_movement_systems[j].id == inventory_movement_systems[inventory_movement_systems.Count - 1].id){
+					store_movement_systems[j] = inventory_movement_systems[inventory_movement_systems.Count - 1];
 				}
 			}
 		}
@@ -604,9 +604,9 @@ public class Garage : MonoBehaviour
 		
 		temp.PassivePieces = new string[selected_passive_pieces.Length];
 		
-		for(int i=0;i<selected_active_pieces.Length;i++){
-			if(selected_active_pieces[i] != null){
-				temp.ActivePieces[i] = selected_active_pieces[i].name.Replace("(Clone)",string.Empty);
+		for(int i=0;i<selected_passive_pieces.Length;i++){
+			if(selected_passive_pieces[i] != null){
+				temp.PassivePieces[i] = selected_passive_pieces[i].name.Replace("(Clone)",string.Empty);
 			}
 		}
 		temp.Battery = selected_battery.name.Replace("(Clone)",string.Empty);
@@ -1309,7 +1309,7 @@ public class Garage : MonoBehaviour
 		
 		float loadAttribute;
 		
-		loadAttribute = weight / selected_movement_system.weightCapacity;
+		loadAttribute = selected_movement_system != null ? weight / selected_movement_system.weightCapacity : 0;
 		
 		if(selected_movement_system != null){
 			speedValue = (selected_movement_system.topSpeed) * selected_core.speedFactor;

@@ -83,7 +83,7 @@ public class HoverActivation : MonoBehaviour
             // Every object touched during the press is released, not only the last one hovered.
             for (int i = 0; i < activatedObjects.Count; i++)
             {
-                print("UnPressed " + currentHovered.name);
+                print("UnPressed " + activatedObjects[i].name);
                 activatedObjects[i].SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             }
             activatedObjects.Clear();
