@@ -412,7 +412,7 @@ public class Garage : MonoBehaviour
 		LoadBattlebot();
 		
 		
-		SetSelectionType(0);
+		SetSelectionType((int)BattlebotUtils.BotPartType.core);
 		
 		TurnDisplay(false);
 		
@@ -450,14 +450,14 @@ public class Garage : MonoBehaviour
 		//Activate Core list
 		for(int i = 0; i<store_cores.Count; i++){
 			if (store_cores[i].name.Remove(0,1) == botInformation.Core.Remove(0,1)){
-				SetSelectionType(0);
+				SetSelectionType((int)BattlebotUtils.BotPartType.core);
 				current_inventory_selection = i;
 				SelectPart();
 			}
 		}
 		
 		if(selected_core == null){
-			SetSelectionType(0);
+			SetSelectionType((int)BattlebotUtils.BotPartType.core);
 			current_inventory_selection = 0;
 			SelectPart();
 		}
@@ -465,14 +465,14 @@ public class Garage : MonoBehaviour
 		//Activate Movement list
 		for(int i=0;i<store_movement_systems.Count;i++){
 			if(store_movement_systems[i].name.Remove(0,1) == botInformation.MovementSystem.Remove(0,1)){
-				SetSelectionType(1);
+				SetSelectionType((int)BattlebotUtils.BotPartType.movement);
 				current_inventory_selection = i;
 				SelectPart();
 			}
 		}
 		
 		if(selected_movement_system == null){
-			SetSelectionType(1);
+			SetSelectionType((int)BattlebotUtils.BotPartType.movement);
 			current_inventory_selection = 0;
 			SelectPart();
 		}
@@ -481,7 +481,7 @@ public class Garage : MonoBehaviour
 		for(int i=0;i<inventory_active_pieces.Count;i++){
 			for(int j=0;j<botInformation.ActivePieces.Length;j++){
 				if(inventory_active_pieces[i].name == botInformation.ActivePieces[j]){
-					SetSelectionType(2);
+					SetSelectionType((int)BattlebotUtils.BotPartType.active_piece);
 					current_inventory_selection = i;
 					current_active_slot = j;
 					SelectPart();
@@ -495,7 +495,7 @@ public class Garage : MonoBehaviour
 		for(int i=0;i<inventory_passive_pieces.Count;i++){
 			for(int j=0;j<botInformation.PassivePieces.Length;j++){
 				if(inventory_passive_pieces[i].name == botInformation.PassivePieces[j]){
-					SetSelectionType(3);
+					SetSelectionType((int)BattlebotUtils.BotPartType.passive_piece);
 					current_inventory_selection = i;
 					current_passive_slot = j;
 					SelectPart();
@@ -505,14 +505,14 @@ public class Garage : MonoBehaviour
 		//Activate Battery list
 		for(int i=0;i < inventory_batteries.Count; i++){
 			if(inventory_batteries[i].name == botInformation.Battery){
-				SetSelectionType(4);
+				SetSelectionType((int)BattlebotUtils.BotPartType.battery);
 				current_inventory_selection = i;
 				SelectPart();
 			}
 		}
 		
 		if(selected_battery == null){
-			SetSelectionType(4);
+			SetSelectionType((int)BattlebotUtils.BotPartType.battery);
 			current_inventory_selection = 0;
 			SelectPart();
 		}
@@ -521,14 +521,14 @@ public class Garage : MonoBehaviour
 		//Activate Energy Generator list
 		for(int i=0;i < inventory_generators.Count; i++){
 			if(inventory_generators[i].name == botInformation.Generator){
-				SetSelectionType(5);
+				SetSelectionType((int)BattlebotUtils.BotPartType.generator);
 				current_inventory_selection = i;
 				SelectPart();
 			}
 		}
 		
 		if(selected_generator == null){
-			SetSelectionType(5);
+			SetSelectionType((int)BattlebotUtils.BotPartType.generator);
 			current_inventory_selection = 0;
 			SelectPart();
 		}
@@ -626,7 +626,7 @@ public class Garage : MonoBehaviour
 		AutoRotate();
 		TurnDisplay(true);
 		
-		SetSelectionType(0);
+		SetSelectionType((int)BattlebotUtils.BotPartType.core);
 		m_open = true;
 		
 		UICamera.selectedObject = GetComponentInChildren<UIKeyNavigation>().gameObject;
@@ -1587,7 +1587,7 @@ public class Garage : MonoBehaviour
 		
 		if(selection != BattlebotUtils.BotPartType.active_piece){
 			current_active_slot = index;
-			SetSelectionType(2);	
+			SetSelectionType((int)BattlebotUtils.BotPartType.active_piece);	
 		}
 		
 		//Select Compatible item
@@ -1613,7 +1613,7 @@ public class Garage : MonoBehaviour
 	public void OnSelectActiveSlot(int index){
 		
 		if(selection != BattlebotUtils.BotPartType.active_piece){
-			SetSelectionType(2);
+			SetSelectionType((int)BattlebotUtils.BotPartType.active_piece);
 		}
 		
 		current_active_slot = index;
@@ -1674,7 +1674,7 @@ public class Garage : MonoBehaviour
 		if(initialized_battlebot){
 			if(!selected_core.canCustomizeWeapons && value == BattlebotUtils.BotPartType.active_piece){
 				PopupManager.instance.Show(Localization.Get("bot_not_customizable"),null,Localization.Get("ok"), null, string.Empty);
-				SetSelectionType(0);
+				SetSelectionType((int)BattlebotUtils.BotPartType.core);
 				return;
 			}
 		}
@@ -2152,9 +2152,9 @@ public class Garage : MonoBehaviour
 		current_panel = panel;
 		
 		if(panel == 1){
-			SetShopCategory(2);
+			SetShopCategory((int)BattlebotUtils.BotPartType.active_piece);
 		}else if(panel == 2){
-			SetShopCategory(5);
+			SetShopCategory((int)BattlebotUtils.BotPartType.generator);
 		}
 	}
 	
@@ -2184,7 +2184,7 @@ public class Garage : MonoBehaviour
 				
 				if(!selected_core.canCustomizeMovementSystem){
 					PopupManager.instance.Show(Localization.Get("bot_not_customizable"),null,Localization.Get("ok"), null, string.Empty);
-					SetSelectionType(0);
+					SetSelectionType((int)BattlebotUtils.BotPartType.core);
 					return;
 				}
 				while(store_movement_systems[current_inventory_selection].unlockable && !GameKeys.CheckUnlockedPiece(store_movement_systems[current_inventory_selection].id, store_movement_systems[current_inventory_selection].name)){
@@ -2686,7 +2686,7 @@ public class Garage : MonoBehaviour
 		
 		//When selecting Engine Category
 		if(selection != BattlebotUtils.BotPartType.generator){
-			SetSelectionType(5);
+			SetSelectionType((int)BattlebotUtils.BotPartType.generator);
 			for(int i = 0; i<inventory_generators.Count;i++){
 				if(selected_generator.name == inventory_generators[i].name){
 					current_inventory_selection = i;
@@ -2705,7 +2705,7 @@ public class Garage : MonoBehaviour
 	public void OnClickEngine(){
 		//When selecting Engine Category
 		if(selection != BattlebotUtils.BotPartType.generator){
-			SetSelectionType(5);		
+			SetSelectionType((int)BattlebotUtils.BotPartType.generator);		
 		}
 		
 		if(engineWidgets.Count > 0){
@@ -2718,7 +2718,7 @@ public class Garage : MonoBehaviour
 		
 		//When selecting Battery Category
 		if(selection != BattlebotUtils.BotPartType.battery){
-			SetSelectionType(4);
+			SetSelectionType((int)BattlebotUtils.BotPartType.battery);
 			for(int i = 0; i<inventory_batteries.Count;i++){
 				if(selected_battery.name == inventory_batteries[i].name){
 					current_inventory_selection = i;
@@ -2737,7 +2737,7 @@ public class Garage : MonoBehaviour
 	public void OnClickBattery(){
 		//When selecting Battery Category
 		if(selection != BattlebotUtils.BotPartType.battery){
-			SetSelectionType(4);		
+			SetSelectionType((int)BattlebotUtils.BotPartType.battery);		
 		}
 		
 		if(batteryWidgets.Count > 0){
@@ -3066,7 +3066,7 @@ public class Garage : MonoBehaviour
 		BackgroundManager.instance.SelectBackground(2);
 		
 		SetPanel(2);
-		SetShopCategory(2);
+		SetShopCategory((int)BattlebotUtils.BotPartType.active_piece);
 	}
 	
 	public void CheckCoreVictories(){
