@@ -375,7 +375,7 @@ public class Garage : MonoBehaviour
 
 		for(int i=0;i<store_active_pieces.Count;i++){
 			if(!store_active_pieces[i].unlockable || GameKeys.CheckUnlockedPiece(store_active_pieces[i].id, store_active_pieces[i].name)){
-				AddShopWeaponToList(i, store_active_pieces[i].id, store_active_pieces[i].iconID, (int)store_active_pieces[i].price, store_active_pieces[i].level, store_active_pieces[i].name);
+				AddShopWeaponToList(i, store_active_pieces[i].id, store_active_pieces[i].iconID, store_active_pieces[i].price, store_active_pieces[i].level, store_active_pieces[i].name);
 			}
 		}
 		
@@ -388,7 +388,7 @@ public class Garage : MonoBehaviour
 		
 		for(int i = 0; i< store_batteries.Count; i++){
 			if(!store_batteries[i].unlockable || GameKeys.CheckUnlockedPiece(store_batteries[i].id, store_batteries[i].name)){
-				AddShopBatteryToList(i, store_batteries[i].id, store_batteries[i].iconID, (int)store_batteries[i].price, store_batteries[i].level, store_batteries[i].name);
+				AddShopBatteryToList(i, store_batteries[i].id, store_batteries[i].iconID, store_batteries[i].price, store_batteries[i].level, store_batteries[i].name);
 			}
 		}
 		
@@ -401,7 +401,7 @@ public class Garage : MonoBehaviour
 		
 		for(int i = 0; i< store_generators.Count; i++){
 			if(!store_generators[i].unlockable || GameKeys.CheckUnlockedPiece(store_generators[i].id, store_generators[i].name)){
-				AddShopEngineToList(i, store_generators[i].id, store_generators[i].iconID, (int)store_generators[i].price, store_generators[i].level, store_generators[i].name);
+				AddShopEngineToList(i, store_generators[i].id, store_generators[i].iconID, store_generators[i].price, store_generators[i].level, store_generators[i].name);
 			}
 		}
 		
@@ -1115,9 +1115,9 @@ public class Garage : MonoBehaviour
 				weaponAttributeNames[index].enabled = true;
 				weaponAttributeNames[index].text = Localization.Get("projectiles");
 				weaponAttributeValues[index].enabled = true;
-				weaponAttributeValues[index].text = (inventory_active_pieces[current_inventory_selection].totalProjectiles).ToString();
+				weaponAttributeValues[index].text = inventory_active_pieces[current_inventory_selection].totalProjectiles.ToString();
 				weaponAttributeBars[index].gameObject.SetActive(true);
-				weaponAttributeBars[index].value = (float)inventory_active_pieces[current_inventory_selection].totalProjectiles / (float)GameConstants.maximumWeaponProjectiles;
+				weaponAttributeBars[index].value = (float)inventory_active_pieces[current_inventory_selection].totalProjectiles / GameConstants.maximumWeaponProjectiles;
 				index ++;
 			}
 			
@@ -1679,7 +1679,7 @@ public class Garage : MonoBehaviour
 			}
 		}
 
-		selection = (BattlebotUtils.BotPartType) type;
+		selection = value;
 		
 		groupSlotButtons.SetActive(false);
 		
@@ -2917,9 +2917,9 @@ public class Garage : MonoBehaviour
 					weaponAttributeNames[index].enabled = true;
 					weaponAttributeNames[index].text = Localization.Get("projectiles");
 					weaponAttributeValues[index].enabled = true;
-					weaponAttributeValues[index].text = (store_active_pieces[current_shop_selection].totalProjectiles).ToString();
+					weaponAttributeValues[index].text = store_active_pieces[current_shop_selection].totalProjectiles.ToString();
 					weaponAttributeBars[index].gameObject.SetActive(true);
-					weaponAttributeBars[index].value = (float)store_active_pieces[current_shop_selection].totalProjectiles / (float)GameConstants.maximumWeaponProjectiles;
+					weaponAttributeBars[index].value = (float)store_active_pieces[current_shop_selection].totalProjectiles / GameConstants.maximumWeaponProjectiles;
 					index ++;
 				}
 				
@@ -2928,9 +2928,9 @@ public class Garage : MonoBehaviour
 					weaponAttributeNames[index].enabled = true;
 					weaponAttributeNames[index].text = Localization.Get("weight");
 					weaponAttributeValues[index].enabled = true;
-					weaponAttributeValues[index].text = (value).ToString();
+					weaponAttributeValues[index].text = value.ToString();
 					weaponAttributeBars[index].gameObject.SetActive(true);
-					weaponAttributeBars[index].value = (float)value / GameConstants.maximumPieceWeight;
+					weaponAttributeBars[index].value = value / GameConstants.maximumPieceWeight;
 					index ++;
 				}
 				
