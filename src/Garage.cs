@@ -1887,7 +1887,7 @@ public class Garage : MonoBehaviour
 		if(!string.IsNullOrEmpty(piece.upgradedPieceName)){
 			
 			//Save current selection
-			BattlebotUtils.BotPartType currentSelection = selection;
+			BattlebotUtils.BotPartType lastSelection = selection;
 			//Select current item type
 			selection = type;
 			
@@ -2026,7 +2026,7 @@ public class Garage : MonoBehaviour
 			}
 			
 			//Restore current selection
-			selection = currentSelection;
+			selection = lastSelection;
 			
 			UpdatePieceDisplay();
 			UpdateBotInformation();
@@ -2976,9 +2976,7 @@ public class Garage : MonoBehaviour
 					engineAttributeBars[i].gameObject.SetActive(false);
 				}
 				
-				for(int i=0; i < engineAttributeNames.Length; i++){
 				engineAttributeNames[index].enabled = true;
-				}
 				
 				engineAttributeNames[index].text = Localization.Get("generation");
 				engineAttributeValues[index].enabled = true;
