@@ -90,9 +90,9 @@ public class GameKeys : MonoBehaviour
 	/// </summary>
 	public static Color GetCoreColor(int index)
 	{
-		float r = (PlayerPrefs.GetFloat(CoreColorKey + index.ToString() + "_r_"));
-		float g = (PlayerPrefs.GetFloat(CoreColorKey + index.ToString() + "_g_"));
-		float b = (PlayerPrefs.GetFloat(CoreColorKey + index.ToString() + "_b_"));
+		float r = PlayerPrefs.GetFloat(CoreColorKey + index.ToString() + "_r_");
+		float g = PlayerPrefs.GetFloat(CoreColorKey + index.ToString() + "_g_");
+		float b = PlayerPrefs.GetFloat(CoreColorKey + index.ToString() + "_b_");
 
 		return new Color(r, g, b, 1f);
 	}
@@ -413,16 +413,13 @@ public class GameKeys : MonoBehaviour
 	{
 		// Saved as the enum's integer value, so reordering QualitySetting changes what stored
 		// values mean.
-		int qualityQuality = (int)quality;
-		PlayerPrefs.SetInt(QualityEffectsKey, qualityQuality);
+		PlayerPrefs.SetInt(QualityEffectsKey, (int)quality);
 	}
 	
 	public static GameSettings.QualitySetting GetQualityEffects()
 	{
-		GameSettings.QualitySetting quality = GameSettings.QualitySetting.high;
-		// With no saved value, stored int 1 is cast to the enum.
-		quality = (GameSettings.QualitySetting)PlayerPrefs.GetInt(QualityEffectsKey, 1);
-		return quality;
+		// With no saved value, the quality is high.
+		return (GameSettings.QualitySetting)PlayerPrefs.GetInt(QualityEffectsKey, (int)GameSettings.QualitySetting.high);
 	}
 	
 	public static bool GetTutorialEnabled(string tutorialID)
