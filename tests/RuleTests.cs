@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules under the jobs: saved keys, the saved bot format and the part inventory.
+/// The rules the garage rests on: saved keys, the saved bot format and the part inventory.
 /// </summary>
 public class RuleTests
 {
